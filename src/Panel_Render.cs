@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Panel_Render : MonoBehaviour {
+
+	GameObject Panel_obj;
+	Canvas Panel_canvas;
+	
+	// Use this for initialization
+	void Start () {
+		Panel_obj = GameObject.FindGameObjectWithTag("CanvasPanel");
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		GameObject baseObject = GameObject.FindGameObjectWithTag("GUI_base");
+
+		BasebuttonScript baseScript =  baseObject.GetComponent<BasebuttonScript>();
+
+		// Runs every frame, so the GUI_base object's active state always follows the roar flag.
+		if(baseScript.roar){
+			baseObject.SetActive(true);
+
+		}else{
+			baseObject.SetActive(false);
+
+		}
+
+	}
+}
