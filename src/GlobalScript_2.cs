@@ -62,9 +62,7 @@ public class GlobalScript_2 : MonoBehaviour
 		void SetAnimationPlayMode()
         {
 			transform.animation[ANI_ENTER].wrapMode			= WrapMode.Once;
-			// Wait plays once here, so idle animation and the idle-sound check stop after one
-			// pass.
-			transform.animation[ANI_WAIT].wrapMode			= WrapMode.Once;
+			transform.animation[ANI_WAIT].wrapMode			= WrapMode.Loop;
 		    transform.animation[ANI_WALK].wrapMode			= WrapMode.Loop;
 			transform.animation[ANI_EAT_MEAT].wrapMode		= WrapMode.Once;
 
@@ -145,13 +143,13 @@ public class GlobalScript_2 : MonoBehaviour
 														transform.animation.CrossFadeQueued(ANI_WAIT,1 ,QueueMode.CompleteOthers);
 										 
 												}
-												// Clip 1 is non-looping here. It replays each time
-												// it ends, but only while wait is still playing.
+												// Once the entrance sound has ended and idle is
+												// showing, clip 1 loops as the idle sound.
 												if(	transform.audio.isPlaying == false && transform.animation.IsPlaying(ANI_WAIT))
 				 								{
 									 
 															transform.audio.clip 	= (AudioClip)audioClips[1];
-															transform.audio.loop 	= false;
+															transform.audio.loop 	= true;
 															transform.audio.Play();
 												}
 												break;
