@@ -10,6 +10,21 @@ public class JobTests : SceneTest
 {
 	static void TapStart() { Tap(640, 360); }
 
+	/// <summary>From page 1: right to page 2, left back, right again and close.</summary>
+	static void TurnHelpPagesAndClose()
+	{
+		Assert.True(Drawn("helpBox_home"));
+		TapOn("helpRight");
+		Assert.True(Drawn("helpBox_main"));
+		TapOn("helpLeft");
+		Engine.RunFrame();
+		Assert.True(Drawn("helpBox_home"));
+		TapOn("helpRight");
+		TapOn("close");
+		Engine.RunFrame();
+		Assert.False(Drawn("helpBox_home") || Drawn("helpBox_main"));
+	}
+
 	[Fact]
 	public void MenuStartShowsHelpTheFirstTimeThenStoresTheChoice()
 	{
@@ -42,15 +57,7 @@ public class JobTests : SceneTest
 		Assert.True(Drawn("helpBox_home"));
 		TapStart();
 		Assert.False(Playing("MenuButtons", "start"));
-		TapOn("helpRight");
-		Assert.True(Drawn("helpBox_main"));
-		TapOn("helpLeft");
-		Engine.RunFrame();
-		Assert.True(Drawn("helpBox_home"));
-		TapOn("helpRight");
-		TapOn("close");
-		Engine.RunFrame();
-		Assert.False(Drawn("helpBox_home") || Drawn("helpBox_main"));
+		TurnHelpPagesAndClose();
 	}
 
 	[Fact]
@@ -242,15 +249,7 @@ public class JobTests : SceneTest
 
 		TapOn("HelpA");
 		Assert.True(Drawn("helpBox_home"));
-		TapOn("helpRight");
-		Assert.True(Drawn("helpBox_main"));
-		TapOn("helpLeft");
-		Engine.RunFrame();
-		Assert.True(Drawn("helpBox_home"));
-		TapOn("helpRight");
-		TapOn("close");
-		Engine.RunFrame();
-		Assert.False(Drawn("helpBox_home") || Drawn("helpBox_main"));
+		TurnHelpPagesAndClose();
 
 		TapOn("HomeA");
 		Assert.Equal("Menu", Engine.SceneName);
