@@ -5,9 +5,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Default, Once, Loop, PingPong }
+	public enum QueueMode { CompleteOthers, PlayNow }
+	public enum PlayMode { StopSameLayer, StopAll }
 
 	public class AnimationClip : Object
 	{

@@ -107,7 +107,6 @@ namespace UnityEngine
 			clickUsed = false;
 			UnityEngine.Time.deltaTime = FrameTime;
 			Time += FrameTime;
-			UnityEngine.Time.time = Time;
 
 			foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started).ToList())
 			{
@@ -185,7 +184,7 @@ namespace UnityEngine
 				Report(e, coroutine.owner.GetType().Name + " coroutine");
 				more = false;
 			}
-			if (!more || !objects.Contains(coroutine.owner.gameObject))
+			if (!more)
 			{
 				coroutines.Remove(coroutine);
 				return;

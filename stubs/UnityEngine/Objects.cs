@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		// Textures and render textures hold nothing here, so destroying them frees nothing.
 		public static void Destroy(Object obj) { }
-
-		public override string ToString() => name;
 	}
 
 	public class Component : Object

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { RGB24 }
 
 	public class Renderer : Component
 	{
@@ -35,12 +35,10 @@ namespace UnityEngine
 		public void Clear() { }
 	}
 
+	/// <summary>A ray from the camera through a screen point; it keeps the point.</summary>
 	public struct Ray
 	{
 		public Vector3 origin;
-		public Vector3 direction;
-
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
 	}
 
 	public struct RaycastHit
@@ -74,7 +72,7 @@ namespace UnityEngine
 		/// <summary>Draws nothing: there is no 3D scene.</summary>
 		public void Render() { }
 
-		public Ray ScreenPointToRay(Vector3 position) => new Ray(position, new Vector3(0, 0, 1));
+		public Ray ScreenPointToRay(Vector3 position) => new Ray { origin = position };
 	}
 
 	public class Texture2D : Object
@@ -143,11 +141,8 @@ namespace UnityEngine
 
 	public class RenderTexture : Object
 	{
-		public int width;
-		public int height;
-
 		public static RenderTexture active;
 
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		public RenderTexture(int width, int height, int depth) { }
 	}
 }
