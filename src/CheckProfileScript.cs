@@ -25,7 +25,7 @@ public class CheckProfileScript : MonoBehaviour {
 				GameObject[] targets;
 				targets = GameObject.FindGameObjectsWithTag("Target");			//Get Content objects
 		
-				// Unlike CheckMarkerScript, the last found target wins, and scriptNum keeps its
+				// As in CheckMarkerScript, the first found target wins, and scriptNum keeps its
 				// old value when no marker is found.
 				foreach(GameObject target in targets) {
 					//Detect Contents
@@ -35,6 +35,7 @@ public class CheckProfileScript : MonoBehaviour {
 					if(TargetEvents.markerfindFlag) { 
 						//Displaying Contents. PageID to Content ID convert
 						scriptNum = TargetEvents.pageID;
+						break;
 					}
 				}
 		

@@ -18,12 +18,12 @@ public class Panel_Render : MonoBehaviour {
 
 		BasebuttonScript baseScript =  baseObject.GetComponent<BasebuttonScript>();
 
-		// Runs every frame, so the GUI_base object's active state always follows the roar flag.
+		// Runs every frame, so the CanvasPanel object's active state always follows the roar flag.
 		if(baseScript.roar){
-			baseObject.SetActive(true);
+			Panel_obj.SetActive(true);
 
 		}else{
-			baseObject.SetActive(false);
+			Panel_obj.SetActive(false);
 
 		}
 

@@ -355,17 +355,17 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void PanelRenderKeepsTheButtonBaseOnlyWhileRoaring()
+	public void PanelRenderHidesThePanelOnceRoarTurnsFalse()
 	{
 		StartWithCard(3, 3);
 		TapOn("OceanMapA");
 		new GameObject("PanelRender").AddComponent<Panel_Render>();
 		Wait(0.2f);
-		GameObject guiBase = Engine.Find("GUI_base");
-		Assert.True(guiBase.activeInHierarchy);
-		TapOn("HomeA");
+		Assert.True(Shown("CanvasPanel"));
 		Hide(3);
-		Engine.RunFrame();
-		Assert.False(guiBase.activeInHierarchy);
+		TapOn("HomeA");
+		Wait(0.1f);
+		Assert.False(Shown("CanvasPanel"));
+		Assert.True(Engine.Find("GUI_base").activeInHierarchy);
 	}
 }

@@ -54,6 +54,21 @@ public class RuleTests : SceneTest
 		Assert.True(Script<JoyStickScript>("JoyStick").defaultAngle);
 	}
 
+	// CheckProfileScript: with two cards in view, the first found card's profile, as the animal shown
+
+	[Fact]
+	public void MapShowsTheProfileOfTheFirstFoundCard()
+	{
+		Start("Main");
+		Show(3);
+		Show(5);
+		Wait(4);
+		TapOn("OceanMapA");
+		Wait(0.5f);
+		Assert.True(Shown("Profile3"));
+		Assert.False(Shown("Profile5"));
+	}
+
 	// BasebuttonScript: the action flags are reset once for each sighting
 
 	[Fact]
