@@ -54,13 +54,17 @@ public class Bluewhale_Particle : MonoBehaviour
 			}
 		}
 		
-		// When this condition is true but scriptNum is not 8, nothing is changed and the last
-		// shown state stays.
-		if(script_Help.GetTrackerState() && Target.transform.animation.IsPlaying("enter") && !script_Base.OceanMap && !script_Base.profile)
+		// While Target is null, or when this condition is true but scriptNum is not 8, the effect is
+		// hidden.
+		if(script_Help.GetTrackerState() && Target != null && Target.transform.animation.IsPlaying("enter") && !script_Base.OceanMap && !script_Base.profile)
 		{
 			if(script_Marker.scriptNum == 8)
 			{
 				RenderControl(true);
+			}
+			else
+			{
+				RenderControl(false);
 			}
 		}
 		else
@@ -105,13 +109,13 @@ public class Bluewhale_Particle : MonoBehaviour
 					{
 						ps.Stop();
 						ps.Clear();
-						// The sound only stops if some particle system was still running.
-						if(transform.audio.isPlaying)
-						{
-							transform.audio.Stop();
-						}
 					}
 				}
+			}
+			// The sound stops even when the particle systems have already finished on their own.
+			if(transform.audio.isPlaying)
+			{
+				transform.audio.Stop();
 			}
 			isPlay = false;
 		}

@@ -75,8 +75,8 @@ public class CheckProfileScript : MonoBehaviour {
 				}
 			}
 		}
-		if(flag) {
-			// If scriptNum has never been set it is 0 here, and Contents[-1] throws.
+		// Until a card has been found scriptNum is 0, and no content is shown.
+		if(flag && scriptNum > 0) {
 			Renderer[] curMeshRenders = Contents[(scriptNum-1)].transform.GetComponentsInChildren<Renderer>();	
 			Collider[] curcolliders   = Contents[(scriptNum-1)].GetComponentsInChildren<Collider>();
 			foreach(Renderer _2D_Mesh in curMeshRenders) {

@@ -13,6 +13,7 @@ public class Loading : MonoBehaviour
 	private Texture2D loadbaricon;
 	
 	private Rect barRect;
+	private Rect barFullRect;
 	private Rect barbgRect;
 	private Rect bariconRect;
 	private GUIStyle barStyle;
@@ -63,6 +64,7 @@ public class Loading : MonoBehaviour
 		bariconStyle.normal.background = loadbaricon;
 		
 		barRect = new Rect(bar_x, bar_y, bar_width, bar_height);
+		barFullRect = barRect;
 		barbgRect = new Rect(barbg_x, barbg_y, barbg_width, barbg_height);
 		bariconRect = new Rect(bar_x, bar_y-barbg_height/2, big_x, big_y);
 		
@@ -109,10 +111,10 @@ public class Loading : MonoBehaviour
 			
 			if(isLoadScene)
 			{
-				// barRect is changed in place on every OnGUI call, so each call moves x and
-				// shrinks the width further from the last values.
-				barRect.x = barRect.x + barRect.width*async.progress;
-				barRect.width = barRect.width - barRect.width*async.progress;
+				// barRect is worked out from the full bar on every OnGUI call, so x and width
+				// follow the load's progress.
+				barRect.x = barFullRect.x + barFullRect.width*async.progress;
+				barRect.width = barFullRect.width - barFullRect.width*async.progress;
 				bariconRect.x = barRect.x - Screen.width*0.13f;
 				
 				GUI.Label (barRect, string.Empty, barStyle);

@@ -204,8 +204,8 @@ public class Menu_Button : MonoBehaviour
 		{
 			for(int i = 0; i < Input.touchCount; i++)
 			{
-				// Only the ray for the last touch is kept for the raycast.
-				ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
+				// The ray is for the first touch, the one whose Began phase Update checks.
+				ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 			}
 			
 	        if(Physics.Raycast(ray, out hit, Mathf.Infinity))

@@ -69,11 +69,12 @@ public class ProfileScript_1 : MonoBehaviour {
 				case((int)PlayIndexPart.PLAY_INDEX_Profile1):
 					// The intro plays only until the loop takes over; after that, repeating Play
 					// would restart the intro.
-					if(transform.animation.IsPlaying(ANI_Profile2) == false)
+					// Profile2 is queued once, with the intro.
+					if(transform.animation.IsPlaying(ANI_Profile2) == false && transform.animation.IsPlaying(ANI_Profile1) == false)
 					{
 					transform.animation.Play(ANI_Profile1);	
-					}
 					animation.CrossFadeQueued(ANI_Profile2,1.0f,QueueMode.CompleteOthers,PlayMode.StopSameLayer);
+					}
 					break;
 				default:
 					break;

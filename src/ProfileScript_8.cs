@@ -70,13 +70,13 @@ public class ProfileScript_8 : MonoBehaviour {
 		// Profile1 plays once, then Profile2 takes over and loops.
 		case (int)PlayIndexPart.PLAY_INDEX_Profile1:
 			// プロフィール
-			if(transform.animation.IsPlaying(ANI_Profile2)==false)
+			if(transform.animation.IsPlaying(ANI_Profile2)==false && transform.animation.IsPlaying(ANI_Profile1)==false)
 			{
 				transform.animation.Play(ANI_Profile1);
+				// This is queued once, with Profile1; CompleteOthers holds it until Profile1 ends,
+				// then it fades in over 1 second.
+				animation.CrossFadeQueued(ANI_Profile2,1.0f,QueueMode.CompleteOthers,PlayMode.StopSameLayer);
 			}
-			// This is queued every frame; CompleteOthers holds it until Profile1 ends, then it
-			// fades in over 1 second.
-			animation.CrossFadeQueued(ANI_Profile2,1.0f,QueueMode.CompleteOthers,PlayMode.StopSameLayer);
 			
 			break;
 		}

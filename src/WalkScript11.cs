@@ -117,7 +117,7 @@ public class WalkScript11 : MonoBehaviour {
 						}
 					}else if( (moveAngle-script.MoveAngle) > 180 ){
 						moveAngle += rotation_speed;
-						if(moveAngle > 0.0f){
+						if(moveAngle > 360.0f){
 							moveAngle -= 360.0f;
 						}
 					}

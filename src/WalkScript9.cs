@@ -117,9 +117,9 @@ public class WalkScript9 : MonoBehaviour
 				else if(moveAngle - script.MoveAngle > 180)					// 360도 회전 넘어갈때 max-check
 				{
 					moveAngle += rotation_speed;
-					// Any moveAngle above zero is pulled down by 360 here, so this branch leaves
-					// moveAngle in the range -360 to 0.
-					if(moveAngle > 0)
+					// A moveAngle above 360 is pulled down by 360 here, so this branch leaves
+					// moveAngle in the range 0 to 360.
+					if(moveAngle > 360)
 					{
 						moveAngle -= 360;
 					}

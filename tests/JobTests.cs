@@ -74,7 +74,9 @@ public class JobTests : SceneTest
 	{
 		Start("Loading");
 		Assert.True(Drawn("bar_bg") && Drawn("bar") && Drawn("bar_icon"));
-		Wait(1.2f);
+		Wait(0.5f);
+		Assert.Equal(1024 * (1 - Script<Loading>("Loading").async.progress), Control("bar").Rect.width, 1);
+		Wait(0.7f);
 		Assert.Equal("Main", Engine.SceneName);
 	}
 
@@ -316,6 +318,7 @@ public class JobTests : SceneTest
 	public void ParticlesPlayWhileTheAnimalEnters(int card, string effect)
 	{
 		StartWithCard(card, 0.2f);
+		Assert.DoesNotContain(Lines, l => l.Contains("Exception"));
 		Assert.True(Shown(effect));
 		Assert.True(Playing(effect + "Particles", "particles"));
 		Assert.True(Sounding(effect + " " + effect + "Sound once"));
