@@ -85,9 +85,9 @@ public class GlobalScript_11 : MonoBehaviour
 		
 				if (checkMarker.GetFoundContentID (ContentID)) {
 						// The parent's music starts once per detection, guarded by sound_onClick.
-						// While OceanMap or profile is set, Play() is called again every frame and
-						// restarts the track.
-						if (!sound_onClick || baseButtonScript.OceanMap || baseButtonScript.profile) {
+						// While OceanMap or profile is set, it is started again only if it has
+						// stopped.
+						if (!sound_onClick || ((baseButtonScript.OceanMap || baseButtonScript.profile) && !transform.parent.audio.isPlaying)) {
 								transform.parent.audio.loop = true;
 								transform.parent.audio.Play ();
 								sound_onClick = true;

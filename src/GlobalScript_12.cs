@@ -89,7 +89,7 @@ public class GlobalScript_12 : MonoBehaviour
 		}
 		if( checkmarker.GetFoundContentID(ContentID) == true)
 		{
-			if(sound_onClick ==false	||	basebutton.OceanMap==true	||	basebutton.profile==true){
+			if(sound_onClick ==false	||	((basebutton.OceanMap==true	||	basebutton.profile==true) && transform.parent.audio.isPlaying==false)){
 				transform.parent.audio.loop = true;
 				transform.parent.audio.Play();
 				sound_onClick =true;

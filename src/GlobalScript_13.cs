@@ -89,7 +89,7 @@ public class GlobalScript_13 : MonoBehaviour
 		}
 		if( checkmarker.GetFoundContentID(ContentID) == true)
 		{
-			if(sound_onClick ==false	||	basebutton.OceanMap==true	||	basebutton.profile==true){
+			if(sound_onClick ==false	||	((basebutton.OceanMap==true	||	basebutton.profile==true) && transform.parent.audio.isPlaying==false)){
 				transform.parent.audio.loop = true;
 				transform.parent.audio.Play();
 				sound_onClick =true;
@@ -118,6 +118,11 @@ public class GlobalScript_13 : MonoBehaviour
 					
 					transform.animation.Play(ANI_ENTER);
 					transform.animation.CrossFadeQueued(ANI_WAIT, 1.0f, QueueMode.CompleteOthers);
+				}
+				else if(transform.animation.isPlaying == false)
+				{
+					// Seen again after it was lost: wait resumes, without the entrance.
+					transform.animation.Play(ANI_WAIT);
 				}
 				if( transform.audio.isPlaying==false	&&	transform.animation.IsPlaying(ANI_WAIT)==true)
 				{

@@ -103,9 +103,9 @@ public class GlobalScript_3 : MonoBehaviour
 			
 				if(trackCheck.GetFoundContentID(ContentID))
 				{
-							// While OceanMap or profile stays true, the parent sound is restarted
-							// every frame. Otherwise it starts once per found marker.
-							if(sound_onClick == false || basebuttonScript.OceanMap == true || basebuttonScript.profile ==true)
+							// The parent sound starts once per found marker. While OceanMap or
+							// profile stays true, it is started again only if it has stopped.
+							if(sound_onClick == false || ((basebuttonScript.OceanMap == true || basebuttonScript.profile ==true) && transform.parent.audio.isPlaying == false))
 				 			{
 									transform.parent.audio.loop =true;
 									transform.parent.audio.Play();
@@ -143,6 +143,11 @@ public class GlobalScript_3 : MonoBehaviour
 														// enter finishes and fades in over 1 second.
 														transform.animation.CrossFadeQueued(ANI_WAIT,1 ,QueueMode.CompleteOthers);
 										 
+												}
+												else if(transform.animation.isPlaying == false)
+												{
+													// Seen again after it was lost: wait resumes, without the entrance.
+													transform.animation.Play(ANI_WAIT);
 												}
 												// Once the entrance sound has ended and idle is
 												// showing, clip 1 loops as the idle sound.

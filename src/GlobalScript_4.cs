@@ -111,8 +111,8 @@ public class GlobalScript_4 : MonoBehaviour {
 		
 		if(checkMarkerScript.GetFoundContentID(ContentID)) {//ver1.1
 			// The parent's looping sound starts once per detection. While OceanMap or profile is
-			// set, Play is called again every frame.
-			if(!sound_onClick || GUI_base.OceanMap || GUI_base.profile) {
+			// set, Play is called again only if it has stopped.
+			if(!sound_onClick || ((GUI_base.OceanMap || GUI_base.profile) && !transform.parent.audio.isPlaying)) {
 				transform.parent.audio.loop = true;
 				transform.parent.audio.Play();
 				sound_onClick = true;
@@ -147,6 +147,11 @@ public class GlobalScript_4 : MonoBehaviour {
 				        transform.audio.Play();
 						transform.animation.Play(ANI_ENTER);
 						transform.animation.CrossFadeQueued(ANI_WAIT, 1.0f, QueueMode.CompleteOthers);
+					}
+					else if(transform.animation.isPlaying == false)
+					{
+						// Seen again after it was lost: wait resumes, without the entrance.
+						transform.animation.Play(ANI_WAIT);
 					}
 				
 					// The entrance sound has finished and the queued wait is running, so the
@@ -195,7 +200,7 @@ public class GlobalScript_4 : MonoBehaviour {
 				
 			}
 		} else{
-			// PlayStart is left as is. On re-detection the WAIT case only restarts the wait sound,
+			// PlayStart is left as is. On re-detection the WAIT case restarts wait and its sound,
 			// not the entrance.
 			PlayIndex = 0;
 			bFoundMarker = false;

@@ -123,9 +123,9 @@ public class GlobalScript_8 : MonoBehaviour
 
 		if (checkMarkerScript.GetFoundContentID (ContentID))
 		    {        
-						// While a map or profile panel is chosen this condition holds every frame,
-						// so Play is called on the parent audio each frame.
-						if((sound_onClick == false) || GUI_baseScript.OceanMap == true || GUI_baseScript.profile == true)
+						// While a map or profile panel is chosen, Play is called on the parent
+						// audio again only if it has stopped.
+						if((sound_onClick == false) || ((GUI_baseScript.OceanMap == true || GUI_baseScript.profile == true) && transform.parent.audio.isPlaying == false))
 						{
 							transform.parent.audio.loop=true;
                       		transform.parent.audio.Play();
@@ -158,6 +158,11 @@ public class GlobalScript_8 : MonoBehaviour
 											// CompleteOthers holds the idle clip until entry
 											// finishes, then fades it in over 1 second.
 											transform.animation.CrossFadeQueued(ANI_WAIT,1.0f,QueueMode.CompleteOthers);
+										}
+										else if(transform.animation.isPlaying == false)
+										{
+											// Seen again after it was lost: wait resumes, without the entrance.
+											transform.animation.Play(ANI_WAIT);
 										}
 										
 											// Once the entry sound ends and idle is running,

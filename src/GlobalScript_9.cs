@@ -124,9 +124,9 @@ public class GlobalScript_9 : MonoBehaviour
 
 		if (checkMarkerScript.GetFoundContentID (ContentID))
 		    {        
-						// While a map or profile panel is chosen this condition holds every frame,
-						// so Play is called on the parent audio each frame.
-						if((sound_onClick == false) || GUI_baseScript.OceanMap == true || GUI_baseScript.profile == true)
+						// While a map or profile panel is chosen, Play is called on the parent
+						// audio again only if it has stopped.
+						if((sound_onClick == false) || ((GUI_baseScript.OceanMap == true || GUI_baseScript.profile == true) && transform.parent.audio.isPlaying == false))
 						{
 							transform.parent.audio.loop=true;
                       		transform.parent.audio.Play();

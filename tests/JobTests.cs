@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Vuforia;
 using Xunit;
@@ -9,6 +10,10 @@ using Xunit;
 public class JobTests : SceneTest
 {
 	static void TapStart() { Tap(640, 360); }
+
+	/// <summary>How far card n's music has played; the stand-in keeps this to itself, as no script reads it.</summary>
+	static float MusicTime(int n) =>
+		(float)typeof(AudioSource).GetField("time", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Engine.Find("Card" + n).GetComponent<AudioSource>());
 
 	/// <summary>From page 1: right to page 2, left back, right again and close.</summary>
 	static void TurnHelpPagesAndClose()
@@ -114,7 +119,7 @@ public class JobTests : SceneTest
 	[InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)]
 	[InlineData(6)] [InlineData(7)] [InlineData(8)] [InlineData(9)] [InlineData(10)]
 	[InlineData(11)] [InlineData(12)] [InlineData(13)] [InlineData(14)] [InlineData(15)]
-	public void AnimalEntersThenWaitsWithMusicUntilHidden(int n)
+	public void AnimalEntersThenWaitsWithMusicUntilHiddenAndWaitsAgainWhenSeenAgain(int n)
 	{
 		StartWithCard(n, 0.1f);
 		Assert.True(Playing("Animal" + n, "enter"));
@@ -130,6 +135,13 @@ public class JobTests : SceneTest
 		Hide(n);
 		Assert.DoesNotContain(Engine.Playing(), p => p.StartsWith("Animal" + n + " "));
 		Assert.DoesNotContain(Engine.Sounds(), s => s.StartsWith("Animal" + n + " ") || s.StartsWith("Card" + n + " "));
+
+		Show(n);
+		Assert.True(Playing("Animal" + n, "wait"));
+		Assert.True(Sounding("Animal" + n + " 1_wait loop"));
+		TapOn("OceanMapA");
+		Wait(1);
+		Assert.True(MusicTime(n) > 0.5f);
 	}
 
 	[Fact]
